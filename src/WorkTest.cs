@@ -1,0 +1,258 @@
+using UnityEngine;
+using System.IO;
+
+
+/// <summary>
+/// Writes and then reads a test file on background threads. FixedUpdate on the main thread polls
+/// mode (0 idle, 1 writing, 2 reading, 3 done) and Position to drive the UI, since UI objects are
+/// touched only from there.
+/// </summary>
+public class WorkTest : MonoBehaviour {
+
+    public GameObject SizeObj;
+    public GameObject Write;
+    public GameObject Read;
+
+    public GameObject WorkObj;
+    public GameObject SettingObj;
+    public GameObject ModeObj;
+    public GameObject PathObj;
+
+    private int SizeMb;
+
+    private System.DateTime DataBegin;
+    private System.DateTime DataEnd;
+    private double TimeWrite;
+    private double TimeRead;
+
+
+    private byte[] SizeAll;
+
+    public GameObject StartBut;
+
+    public BoxCollider StartButCol;
+    public GameObject RestartBut;
+    public GameObject List;
+
+    private string Path;
+
+    private int mode;
+    private string Lang;
+    public GameObject LangEdit;
+
+    private bool LangSelectBool;
+
+    public UIProgressBar Progress;
+
+    public UILabel ProgressLabel;
+
+    private int Position;
+    private int Bufer;
+
+    public GameObject BuferSize;
+
+    private Transform ProgresNum;
+
+    private Globals Global;
+	void Start () {
+        ProgresNum = Progress.transform.FindChild("Progress");
+        Global = GetComponent<Globals>();
+	}
+
+    public void StartWork()
+    {
+        // The language switch and the drive list stay disabled until mode 3, so Lang and Path
+        // cannot change during a test.
+        LangEdit.collider.enabled = false;
+        Lang = GameObject.Find("Logic").GetComponent<EditLang>().lang;
+        mode = 0;
+        List.collider.enabled = false;
+        StartBut.SetActive(false);
+        SettingObj.SetActive(false);
+        WorkObj.SetActive(true);
+        string NumEdit = SizeObj.GetComponent<UILabel>().text;
+        // The label "64 mb" minus its last three characters gives 64. The buffer is then 64 ×
+        // 1,000,000 = 64,000,000 bytes, and speeds use this same decimal megabyte.
+        SizeMb = int.Parse(NumEdit.Substring(0, NumEdit.Length - 3));
+        
+        byte[] ByteCreate = new byte[ SizeMb * 1000000];
+
+        SizeAll = ByteCreate;
+        Path = PathObj.GetComponent<GetPath>().PathFiles;
+
+        this.Bufer = BuferSize.GetComponent<Bufer>().BuferSize;
+
+        Resources.UnloadUnusedAssets();
+        System.GC.Collect();
+
+        System.Threading.Thread Threads = new System.Threading.Thread(WriteTestFile);
+        Threads.Start();
+    }
+
+    private void WriteTestFile()
+    {
+     
+        mode = 1;
+        LangSelectBool = true;
+        // FileMode.Create truncates any earlier test file. Bufer also sets the stream's own buffer
+        // size.
+        using (FileStream stream = new FileStream(Path + "TestSpeed.Test", FileMode.Create, FileAccess.ReadWrite, FileShare.None, Bufer, true))
+        {
+            int i = 0;
+
+            TimeWrite = 0;
+            DataBegin = System.DateTime.Now;
+            // Always writes a full Bufer bytes from the start of the array until the position
+            // reaches the array length. For 16,000,000 bytes with an 8192-byte buffer that is 1954
+            // writes, and the file ends at 16,007,168 bytes.
+            do
+            {
+                stream.Write(SizeAll, 0, Bufer);
+                Position = (int)stream.Position;
+                i = (int)stream.Position;
+      
+            } while (i < SizeAll.Length);
+            // DataEnd is taken before Flush, so the final flush falls outside the timed span.
+            DataEnd = System.DateTime.Now;
+
+            stream.Flush();
+            stream.Dispose();
+            stream.Close();
+        }
+        TimeWrite = (DataEnd - DataBegin).TotalSeconds;        
+
+        // Reading starts only after the write stream is closed, so the two phases never overlap.
+        System.Threading.Thread Threads = new System.Threading.Thread(ReadTestFile);
+        Threads.Start();
+    }
+
+    private void ReadTestFile()
+    {
+        mode = 2;
+        LangSelectBool = true;
+        using (FileStream stream = new FileStream(Path + "TestSpeed.Test", FileMode.Open, FileAccess.Read, FileShare.None, Bufer))
+        {
+            
+            int i = 0;
+          
+            DataBegin = System.DateTime.Now;
+            // The loop runs on stream position rather than on Read's return value, and it reads
+            // over the same array.
+            while (i < SizeAll.Length)
+            {
+                stream.Read(SizeAll, 0, Bufer);
+                Position = (int)stream.Position;
+                i = (int)stream.Position;    
+            }
+            DataEnd = System.DateTime.Now;
+
+            stream.Flush();
+            stream.Dispose();
+            stream.Close();
+        }
+        TimeRead = (DataEnd - DataBegin).TotalSeconds;
+
+        // The file is deleted before mode becomes 3, so the finished state shows only after
+        // cleanup.
+        File.Delete(Path + "TestSpeed.Test");
+        mode = 3;
+    }
+
+	void FixedUpdate () {
+        // Re-checked every step, so the start button follows Globals.MemoryFound.
+        if(!Global.MemoryFound)
+            StartButCol.enabled = false;
+        else
+            StartButCol.enabled = true;
+        switch (mode)
+        {
+            case 1:
+                {
+                    ProgresNum.GetComponent<UILabel>().text = Position.ToString();
+                    // Progress is position over total: 32,000,000 of 64,000,000 gives 0.5. The
+                    // last buffer can push it slightly above 1.
+                    Progress.value = ((float)Position / (float)SizeAll.Length);
+
+                    // The worker sets this flag at the start of each phase, so the status text is
+                    // written once per phase.
+                    if(LangSelectBool)
+                    {
+                        LangSelectBool = false;
+                        switch (Lang)
+                        {
+                            case "rus":
+                                {
+                                    ModeObj.GetComponent<UILabel>().text = "Запись...";
+                                    break;
+                                }
+                            case "eng":
+                                {
+                                    ModeObj.GetComponent<UILabel>().text = "Writing...";
+                                    break;
+                                }
+                        }
+                    }
+                    break;
+                }
+            case 2:
+                {
+
+                    ProgresNum.GetComponent<UILabel>().text = Position.ToString();
+                    Progress.value = ((float)Position / (float)SizeAll.Length); 
+                    if (LangSelectBool)
+                    {
+                        LangSelectBool = false;
+                    switch (Lang)
+                    {
+                        case "rus":
+                            {
+                                ModeObj.GetComponent<UILabel>().text = "Чтение...";
+                                break;
+                            }
+                        case "eng":
+                            {
+                                ModeObj.GetComponent<UILabel>().text = "Reading...";
+                                break;
+                            }
+                    }
+                    }
+                    break;
+                }
+            case 3:
+                {
+
+                   
+                    // Reset first so this block runs only once per test.
+                    mode = 0;                 
+                
+                    Resources.UnloadUnusedAssets();
+                    System.GC.Collect();
+                    ProgressLabel.text = Position.ToString();
+                    Progress.value = ((float)Position / (float)SizeAll.Length);
+                    RestartBut.SetActive(true);
+                    List.collider.enabled = true;
+                    LangEdit.collider.enabled = true;
+                    switch (Lang)
+                    {
+                        case "rus":
+                            {
+                                // Speed is size over seconds, rounded to four places: 64 / 2.5 =
+                                // 25.6 mb/s. A zero duration gives Infinity.
+                                Write.GetComponent<UILabel>().text = "Запись: " + System.Math.Round((SizeMb / (TimeWrite)), 4).ToString() + " мб/с";
+                                Read.GetComponent<UILabel>().text = "Чтение: " + System.Math.Round((SizeMb / (TimeRead)), 4).ToString() + " мб/с";
+                                ModeObj.GetComponent<UILabel>().text = "Завершено.";
+                                break;
+                            }
+                        case "eng":
+                            {
+                                Write.GetComponent<UILabel>().text = "Write: " + System.Math.Round((SizeMb / (TimeWrite)), 4).ToString() + " mb/s";
+                                Read.GetComponent<UILabel>().text = "Read: " + System.Math.Round((SizeMb / (TimeRead)), 4).ToString() + " mb/s";
+                                ModeObj.GetComponent<UILabel>().text = "Complete.";
+                                break;
+                            }
+                    }
+                    break;
+                }
+        }      
+	}
+}
