@@ -55,9 +55,9 @@ public class EditLang : MonoBehaviour {
                     TextUI(RestartButL, "Restart");
                     TextUI(SizeFileL, "Select recording file size");
                     // Read and Write may already show a measured speed after the word, so only the
-                    // word is swapped and the number is kept.
-                    Read.GetComponent<UILabel>().text = Read.GetComponent<UILabel>().text.Replace("Чтение", "Read");
-                    Write.GetComponent<UILabel>().text = Write.GetComponent<UILabel>().text.Replace("Запись", "Write");
+                    // word and the unit are swapped and the number is kept.
+                    Read.GetComponent<UILabel>().text = Read.GetComponent<UILabel>().text.Replace("Чтение", "Read").Replace("мб/с", "mb/s");
+                    Write.GetComponent<UILabel>().text = Write.GetComponent<UILabel>().text.Replace("Запись", "Write").Replace("мб/с", "mb/s");
                     TextUI(SettingL, "Settings");
                     TextUI(SettingSelectLabel, "Select the drive:");
                     TextUI(WorkL, "Testing:");
@@ -147,8 +147,8 @@ public class EditLang : MonoBehaviour {
                     TextUI(StartButL, "Старт");
                     TextUI(RestartButL, "Заного");
                     TextUI(SizeFileL, "Выберите размер записываемого файла");
-                    Read.GetComponent<UILabel>().text = Read.GetComponent<UILabel>().text.Replace("Read", "Чтение");
-                    Write.GetComponent<UILabel>().text = Write.GetComponent<UILabel>().text.Replace("Write", "Запись");
+                    Read.GetComponent<UILabel>().text = Read.GetComponent<UILabel>().text.Replace("Read", "Чтение").Replace("mb/s", "мб/с");
+                    Write.GetComponent<UILabel>().text = Write.GetComponent<UILabel>().text.Replace("Write", "Запись").Replace("mb/s", "мб/с");
                     TextUI(SettingL, "Настройки");
                     TextUI(SettingSelectLabel, "Выберите накопитель:");
                     TextUI(WorkL, "Тестирование:");
