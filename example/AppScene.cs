@@ -11,8 +11,8 @@ public class AppScene
 {
     private readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
     private readonly List<GameObject> order = new List<GameObject>();
-    private readonly Dictionary<string, GameObject> popups = new Dictionary<string, GameObject>();
-    private readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
+    // The object that each command word reaches: a button, whose click is in clicks, or a popup.
+    private readonly Dictionary<string, GameObject> targets = new Dictionary<string, GameObject>();
     private readonly Dictionary<string, Action> clicks = new Dictionary<string, Action>();
 
     public AppScene()
@@ -47,9 +47,9 @@ public class AppScene
         path.AddComponent<UIPopupList>().onChange.Add(getPath.GetPathThis);
         path.AddComponent<BoxCollider>();
         Label("PathL", path, "");
-        popups["size"] = listFiles;
-        popups["buffer"] = buferSize;
-        popups["drive"] = path;
+        targets["size"] = listFiles;
+        targets["buffer"] = buferSize;
+        targets["drive"] = path;
 
         GameObject work = Make("Work", null);
         Label("WorkL", work, "Тестирование:");
@@ -119,15 +119,15 @@ public class AppScene
         int number;
         if (words.Length == 1 && words[0] == "back")
             Engine.PressKey(KeyCode.Escape);
-        else if (words.Length == 1 && buttons.ContainsKey(words[0]))
+        else if (words.Length == 1 && clicks.ContainsKey(words[0]))
         {
-            if (Reaches(buttons[words[0]]))
+            if (Reaches(targets[words[0]]))
                 clicks[words[0]]();
         }
-        else if (words.Length == 2 && popups.ContainsKey(words[0]) && int.TryParse(words[1], out number))
+        else if (words.Length == 2 && targets.ContainsKey(words[0]) && !clicks.ContainsKey(words[0]) && int.TryParse(words[1], out number))
         {
-            UIPopupList list = popups[words[0]].GetComponent<UIPopupList>();
-            if (Reaches(popups[words[0]]) && number >= 1 && number <= list.items.Count)
+            UIPopupList list = targets[words[0]].GetComponent<UIPopupList>();
+            if (Reaches(targets[words[0]]) && number >= 1 && number <= list.items.Count)
                 list.value = list.items[number - 1];
         }
         else
@@ -165,12 +165,7 @@ public class AppScene
 
     private string CommandOf(GameObject o)
     {
-        foreach (KeyValuePair<string, GameObject> entry in buttons)
-        {
-            if (entry.Value == o)
-                return entry.Key;
-        }
-        foreach (KeyValuePair<string, GameObject> entry in popups)
+        foreach (KeyValuePair<string, GameObject> entry in targets)
         {
             if (entry.Value == o)
                 return entry.Key;
@@ -209,7 +204,7 @@ public class AppScene
 
     private void Button(string command, GameObject o, Action click)
     {
-        buttons[command] = o;
+        targets[command] = o;
         clicks[command] = click;
     }
 
