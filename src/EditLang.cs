@@ -130,8 +130,8 @@ public class EditLang : MonoBehaviour {
                     ListFilesL.GetComponent<UILabel>().text = ListFilesL.GetComponent<UILabel>().text.Replace("мб", "mb");
 
                     LangEditS.GetComponent<UISprite>().spriteName = "eng";
-                    // Translates the status left on screen after a finished test.
-                    WorkMode.GetComponent<UILabel>().text = WorkMode.GetComponent<UILabel>().text.Replace("Завершено.", "Complete.");
+                    // Translates the status left on screen after a finished or failed test.
+                    WorkMode.GetComponent<UILabel>().text = WorkMode.GetComponent<UILabel>().text.Replace("Завершено.", "Complete.").Replace("Ошибка.", "Error.");
 
 
 
@@ -210,7 +210,7 @@ public class EditLang : MonoBehaviour {
 
                     ListFilesL.GetComponent<UILabel>().text = ListFilesL.GetComponent<UILabel>().text.Replace("mb", "мб");
                     LangEditS.GetComponent<UISprite>().spriteName = "russia";
-                    WorkMode.GetComponent<UILabel>().text = WorkMode.GetComponent<UILabel>().text.Replace("Complete.", "Завершено.");
+                    WorkMode.GetComponent<UILabel>().text = WorkMode.GetComponent<UILabel>().text.Replace("Complete.", "Завершено.").Replace("Error.", "Ошибка.");
                     break;
                 }
         }

@@ -12,7 +12,7 @@ public class Exit : MonoBehaviour {
         StartAppWrapper.loadAd();
     }
 
-	void FixedUpdate () {
+	void Update () {
 	
         // On Android the Back key arrives as Escape. The menu opens only while it is closed, then
         // shows an ad and loads the next one.

@@ -4,8 +4,8 @@ using System.IO;
 
 /// <summary>
 /// Writes and then reads a test file on background threads. FixedUpdate on the main thread polls
-/// mode (0 idle, 1 writing, 2 reading, 3 done) and Position to drive the UI, since UI objects are
-/// touched only from there.
+/// mode (0 idle, 1 writing, 2 reading, 3 done, 4 failed) and Position to drive the UI, since UI
+/// objects are touched only from there.
 /// </summary>
 public class WorkTest : MonoBehaviour {
 
@@ -61,7 +61,7 @@ public class WorkTest : MonoBehaviour {
 
     public void StartWork()
     {
-        // The language switch and the drive list stay disabled until mode 3, so Lang and Path
+        // The language switch and the drive list stay disabled until mode 3 or 4, so Lang and Path
         // cannot change during a test.
         LangEdit.collider.enabled = false;
         Lang = GameObject.Find("Logic").GetComponent<EditLang>().lang;
@@ -85,7 +85,7 @@ public class WorkTest : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
-        System.Threading.Thread Threads = new System.Threading.Thread(WriteTestFile);
+        System.Threading.Thread Threads = new System.Threading.Thread(() => RunPhase(WriteTestFile));
         Threads.Start();
     }
 
@@ -122,7 +122,7 @@ public class WorkTest : MonoBehaviour {
         TimeWrite = (DataEnd - DataBegin).TotalSeconds;        
 
         // Reading starts only after the write stream is closed, so the two phases never overlap.
-        System.Threading.Thread Threads = new System.Threading.Thread(ReadTestFile);
+        System.Threading.Thread Threads = new System.Threading.Thread(() => RunPhase(ReadTestFile));
         Threads.Start();
     }
 
@@ -156,6 +156,27 @@ public class WorkTest : MonoBehaviour {
         // cleanup.
         File.Delete(Path + "TestSpeed.Test");
         mode = 3;
+    }
+
+    /// <summary>
+    /// Runs one phase on its thread. If the drive fails, e.g. it is full or removed, the partial file
+    /// is deleted where it still can be and mode 4 shows the failure.
+    /// </summary>
+    private void RunPhase(System.Action phase)
+    {
+        try
+        {
+            phase();
+        }
+        catch (System.Exception)
+        {
+            try
+            {
+                File.Delete(Path + "TestSpeed.Test");
+            }
+            catch { }
+            mode = 4;
+        }
     }
 
 	void FixedUpdate () {
@@ -248,6 +269,28 @@ public class WorkTest : MonoBehaviour {
                                 Write.GetComponent<UILabel>().text = "Write: " + System.Math.Round((SizeMb / (TimeWrite)), 4).ToString() + " mb/s";
                                 Read.GetComponent<UILabel>().text = "Read: " + System.Math.Round((SizeMb / (TimeRead)), 4).ToString() + " mb/s";
                                 ModeObj.GetComponent<UILabel>().text = "Complete.";
+                                break;
+                            }
+                    }
+                    break;
+                }
+            case 4:
+                {
+                    // Unlocks the same controls as case 3, but shows no speeds.
+                    mode = 0;
+                    RestartBut.SetActive(true);
+                    List.collider.enabled = true;
+                    LangEdit.collider.enabled = true;
+                    switch (Lang)
+                    {
+                        case "rus":
+                            {
+                                ModeObj.GetComponent<UILabel>().text = "Ошибка.";
+                                break;
+                            }
+                        case "eng":
+                            {
+                                ModeObj.GetComponent<UILabel>().text = "Error.";
                                 break;
                             }
                     }

@@ -194,8 +194,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One fixed step: Start on each behaviour of an active object that has not started yet, then
-        /// FixedUpdate on each behaviour of an active object.
+        /// One frame with one fixed step: Start on each behaviour of an active object that has not
+        /// started yet, then FixedUpdate and then Update on each behaviour of an active object.
         /// </summary>
         public static void Step()
         {
@@ -220,6 +220,11 @@ namespace UnityEngine
             {
                 if (behaviour.started && behaviour.gameObject.activeInHierarchy)
                     Call(behaviour, "FixedUpdate");
+            }
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (behaviour.started && behaviour.gameObject.activeInHierarchy)
+                    Call(behaviour, "Update");
             }
             keysDown.Clear();
         }

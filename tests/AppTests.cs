@@ -88,6 +88,16 @@ public class AppTests : IDisposable
         Assert.Equal("64000000", Text(scene, "Progress"));
         Assert.False(File.Exists(Card0 + "TestSpeed.Test"));
         Assert.True(scene["RestartBut"].activeInHierarchy);
+
+        // With the card removed, the test ends as failed and the controls come back.
+        Enter(scene, "restart");
+        Directory.Delete(Card0);
+        Enter(scene, "start");
+        Finish(scene);
+        Assert.Equal("Ошибка.", Text(scene, "WorkMode"));
+        Assert.Equal("Запись: ", Text(scene, "Write"));
+        Enter(scene, "lang");
+        Assert.Equal("Error.", Text(scene, "WorkMode"));
     }
 
     [Fact]
