@@ -20,13 +20,13 @@ public class WorkTest : MonoBehaviour {
 
     private int SizeMb;
 
-    private System.DateTime DataBegin;
-    private System.DateTime DataEnd;
+    private System.DateTime DateBegin;
+    private System.DateTime DateEnd;
     private double TimeWrite;
     private double TimeRead;
 
 
-    private byte[] SizeAll;
+    private byte[] TestBytes;
 
     public GameObject StartBut;
 
@@ -40,22 +40,22 @@ public class WorkTest : MonoBehaviour {
     private string Lang;
     public GameObject LangEdit;
 
-    private bool LangSelectBool;
+    private bool ModeChanged;
 
     public UIProgressBar Progress;
 
     public UILabel ProgressLabel;
 
     private int Position;
-    private int Bufer;
+    private int ChunkSize;
 
     public GameObject BuferSize;
 
-    private Transform ProgresNum;
+    private Transform ProgressNum;
 
     private Globals Global;
 	void Start () {
-        ProgresNum = Progress.transform.FindChild("Progress");
+        ProgressNum = Progress.transform.FindChild("Progress");
         Global = GetComponent<Globals>();
 	}
 
@@ -77,80 +77,80 @@ public class WorkTest : MonoBehaviour {
         
         byte[] ByteCreate = new byte[ SizeMb * 1000000];
 
-        SizeAll = ByteCreate;
+        TestBytes = ByteCreate;
         Path = PathObj.GetComponent<GetPath>().PathFiles;
 
-        this.Bufer = BuferSize.GetComponent<Bufer>().BuferSize;
+        ChunkSize = BuferSize.GetComponent<Bufer>().BuferSize;
 
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
-        System.Threading.Thread Threads = new System.Threading.Thread(() => RunPhase(WriteTestFile));
-        Threads.Start();
+        System.Threading.Thread thread = new System.Threading.Thread(() => RunPhase(WriteTestFile));
+        thread.Start();
     }
 
     private void WriteTestFile()
     {
      
         mode = 1;
-        LangSelectBool = true;
-        // FileMode.Create truncates any earlier test file. Bufer also sets the stream's own buffer
-        // size.
-        using (FileStream stream = new FileStream(Path + "TestSpeed.Test", FileMode.Create, FileAccess.ReadWrite, FileShare.None, Bufer, true))
+        ModeChanged = true;
+        // FileMode.Create truncates any earlier test file. ChunkSize also sets the stream's own
+        // buffer size.
+        using (FileStream stream = new FileStream(Path + "TestSpeed.Test", FileMode.Create, FileAccess.ReadWrite, FileShare.None, ChunkSize, true))
         {
             int i = 0;
 
             TimeWrite = 0;
-            DataBegin = System.DateTime.Now;
-            // Always writes a full Bufer bytes from the start of the array until the position
+            DateBegin = System.DateTime.Now;
+            // Always writes a full ChunkSize bytes from the start of the array until the position
             // reaches the array length. For 16,000,000 bytes with an 8192-byte buffer that is 1954
             // writes, and the file ends at 16,007,168 bytes.
             do
             {
-                stream.Write(SizeAll, 0, Bufer);
+                stream.Write(TestBytes, 0, ChunkSize);
                 Position = (int)stream.Position;
                 i = (int)stream.Position;
       
-            } while (i < SizeAll.Length);
-            // DataEnd is taken before Flush, so the final flush falls outside the timed span.
-            DataEnd = System.DateTime.Now;
+            } while (i < TestBytes.Length);
+            // DateEnd is taken before Flush, so the final flush falls outside the timed span.
+            DateEnd = System.DateTime.Now;
 
             stream.Flush();
             stream.Dispose();
             stream.Close();
         }
-        TimeWrite = (DataEnd - DataBegin).TotalSeconds;        
+        TimeWrite = (DateEnd - DateBegin).TotalSeconds;        
 
         // Reading starts only after the write stream is closed, so the two phases never overlap.
-        System.Threading.Thread Threads = new System.Threading.Thread(() => RunPhase(ReadTestFile));
-        Threads.Start();
+        System.Threading.Thread thread = new System.Threading.Thread(() => RunPhase(ReadTestFile));
+        thread.Start();
     }
 
     private void ReadTestFile()
     {
         mode = 2;
-        LangSelectBool = true;
-        using (FileStream stream = new FileStream(Path + "TestSpeed.Test", FileMode.Open, FileAccess.Read, FileShare.None, Bufer))
+        ModeChanged = true;
+        using (FileStream stream = new FileStream(Path + "TestSpeed.Test", FileMode.Open, FileAccess.Read, FileShare.None, ChunkSize))
         {
             
             int i = 0;
           
-            DataBegin = System.DateTime.Now;
+            DateBegin = System.DateTime.Now;
             // The loop runs on stream position rather than on Read's return value, and it reads
             // over the same array.
-            while (i < SizeAll.Length)
+            while (i < TestBytes.Length)
             {
-                stream.Read(SizeAll, 0, Bufer);
+                stream.Read(TestBytes, 0, ChunkSize);
                 Position = (int)stream.Position;
                 i = (int)stream.Position;    
             }
-            DataEnd = System.DateTime.Now;
+            DateEnd = System.DateTime.Now;
 
             stream.Flush();
             stream.Dispose();
             stream.Close();
         }
-        TimeRead = (DataEnd - DataBegin).TotalSeconds;
+        TimeRead = (DateEnd - DateBegin).TotalSeconds;
 
         // The file is deleted before mode becomes 3, so the finished state shows only after
         // cleanup.
@@ -189,16 +189,16 @@ public class WorkTest : MonoBehaviour {
         {
             case 1:
                 {
-                    ProgresNum.GetComponent<UILabel>().text = Position.ToString();
+                    ProgressNum.GetComponent<UILabel>().text = Position.ToString();
                     // Progress is position over total: 32,000,000 of 64,000,000 gives 0.5. The
                     // last buffer can push it slightly above 1.
-                    Progress.value = ((float)Position / (float)SizeAll.Length);
+                    Progress.value = ((float)Position / (float)TestBytes.Length);
 
                     // The worker sets this flag at the start of each phase, so the status text is
                     // written once per phase.
-                    if(LangSelectBool)
+                    if(ModeChanged)
                     {
-                        LangSelectBool = false;
+                        ModeChanged = false;
                         switch (Lang)
                         {
                             case "rus":
@@ -218,11 +218,11 @@ public class WorkTest : MonoBehaviour {
             case 2:
                 {
 
-                    ProgresNum.GetComponent<UILabel>().text = Position.ToString();
-                    Progress.value = ((float)Position / (float)SizeAll.Length); 
-                    if (LangSelectBool)
+                    ProgressNum.GetComponent<UILabel>().text = Position.ToString();
+                    Progress.value = ((float)Position / (float)TestBytes.Length); 
+                    if (ModeChanged)
                     {
-                        LangSelectBool = false;
+                        ModeChanged = false;
                     switch (Lang)
                     {
                         case "rus":
@@ -249,7 +249,7 @@ public class WorkTest : MonoBehaviour {
                     Resources.UnloadUnusedAssets();
                     System.GC.Collect();
                     ProgressLabel.text = Position.ToString();
-                    Progress.value = ((float)Position / (float)SizeAll.Length);
+                    Progress.value = ((float)Position / (float)TestBytes.Length);
                     RestartBut.SetActive(true);
                     List.collider.enabled = true;
                     LangEdit.collider.enabled = true;
