@@ -75,9 +75,7 @@ public class WorkTest : MonoBehaviour {
         // 1,000,000 = 64,000,000 bytes, and speeds use this same decimal megabyte.
         SizeMb = int.Parse(NumEdit.Substring(0, NumEdit.Length - 3));
         
-        byte[] ByteCreate = new byte[ SizeMb * 1000000];
-
-        TestBytes = ByteCreate;
+        TestBytes = new byte[SizeMb * 1000000];
         Path = PathObj.GetComponent<GetPath>().PathFiles;
 
         ChunkSize = BuferSize.GetComponent<Bufer>().BuferSize;
@@ -192,7 +190,7 @@ public class WorkTest : MonoBehaviour {
                     ProgressNum.GetComponent<UILabel>().text = Position.ToString();
                     // Progress is position over total: 32,000,000 of 64,000,000 gives 0.5. The
                     // last buffer can push it slightly above 1.
-                    Progress.value = ((float)Position / (float)TestBytes.Length);
+                    Progress.value = (float)Position / TestBytes.Length;
 
                     // The worker sets this flag at the start of each phase, so the status text is
                     // written once per phase.
@@ -219,7 +217,7 @@ public class WorkTest : MonoBehaviour {
                 {
 
                     ProgressNum.GetComponent<UILabel>().text = Position.ToString();
-                    Progress.value = ((float)Position / (float)TestBytes.Length); 
+                    Progress.value = (float)Position / TestBytes.Length; 
                     if (ModeChanged)
                     {
                         ModeChanged = false;
@@ -249,7 +247,7 @@ public class WorkTest : MonoBehaviour {
                     Resources.UnloadUnusedAssets();
                     System.GC.Collect();
                     ProgressLabel.text = Position.ToString();
-                    Progress.value = ((float)Position / (float)TestBytes.Length);
+                    Progress.value = (float)Position / TestBytes.Length;
                     RestartBut.SetActive(true);
                     List.collider.enabled = true;
                     LangEdit.collider.enabled = true;
@@ -259,15 +257,15 @@ public class WorkTest : MonoBehaviour {
                             {
                                 // Speed is size over seconds, rounded to four places: 64 / 2.5 =
                                 // 25.6 mb/s. A zero duration gives Infinity.
-                                Write.GetComponent<UILabel>().text = "Запись: " + System.Math.Round((SizeMb / (TimeWrite)), 4).ToString() + " мб/с";
-                                Read.GetComponent<UILabel>().text = "Чтение: " + System.Math.Round((SizeMb / (TimeRead)), 4).ToString() + " мб/с";
+                                Write.GetComponent<UILabel>().text = "Запись: " + System.Math.Round(SizeMb / TimeWrite, 4).ToString() + " мб/с";
+                                Read.GetComponent<UILabel>().text = "Чтение: " + System.Math.Round(SizeMb / TimeRead, 4).ToString() + " мб/с";
                                 ModeObj.GetComponent<UILabel>().text = "Завершено.";
                                 break;
                             }
                         case "eng":
                             {
-                                Write.GetComponent<UILabel>().text = "Write: " + System.Math.Round((SizeMb / (TimeWrite)), 4).ToString() + " mb/s";
-                                Read.GetComponent<UILabel>().text = "Read: " + System.Math.Round((SizeMb / (TimeRead)), 4).ToString() + " mb/s";
+                                Write.GetComponent<UILabel>().text = "Write: " + System.Math.Round(SizeMb / TimeWrite, 4).ToString() + " mb/s";
+                                Read.GetComponent<UILabel>().text = "Read: " + System.Math.Round(SizeMb / TimeRead, 4).ToString() + " mb/s";
                                 ModeObj.GetComponent<UILabel>().text = "Complete.";
                                 break;
                             }
