@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Bufer : MonoBehaviour {
 
-    private int defMemory;
+    private int selectedIndex;
 
     [HideInInspector]
     public int BuferSize;
@@ -33,8 +33,12 @@ public class Bufer : MonoBehaviour {
         BuferSize = int.Parse(NumEdit.Substring(0, NumEdit.Length - 3)) * 1024;
     }
 
+    /// <summary>
+    /// This toggle starts at "rus" to match the items added in Start, and it flips on its own,
+    /// apart from EditLang.lang.
+    /// </summary>
     private string lang = "rus";
-    private string[] Memory = new string[6];
+    private string[] oldItems = new string[6];
     private string[] rus = new string[] { "2 Кб", "4 Кб", "8 Кб", "16 Кб", "32 Кб", "64 Кб" };
     private string[] eng = new string[] { "2 Kb", "4 Kb", "8 Kb", "16 Kb", "32 Kb", "64 Kb" };
    
@@ -51,17 +55,17 @@ public class Bufer : MonoBehaviour {
                     lang = "eng";
                     for (int i = 0; i < GetComponent<UIPopupList>().items.Count; i++)
                     {
-                        Memory[i] = GetComponent<UIPopupList>().items[i];
-                        // If no item matches the current value, defMemory keeps its previous
+                        oldItems[i] = GetComponent<UIPopupList>().items[i];
+                        // If no item matches the current value, selectedIndex keeps its previous
                         // index.
                         if (GetComponent<UIPopupList>().items[i] == GetComponent<UIPopupList>().value)
                         {
-                            defMemory = i;
+                            selectedIndex = i;
                         }
                     }
                     GetComponent<UIPopupList>().items.Clear();
                     GetComponent<UIPopupList>().items.AddRange(eng);
-                    GetComponent<UIPopupList>().value = eng[defMemory];
+                    GetComponent<UIPopupList>().value = eng[selectedIndex];
                     break;
                 }
             case "eng":
@@ -69,15 +73,15 @@ public class Bufer : MonoBehaviour {
                     lang = "rus";
                     for (int i = 0; i < GetComponent<UIPopupList>().items.Count; i++)
                     {
-                        Memory[i] = GetComponent<UIPopupList>().items[i];
+                        oldItems[i] = GetComponent<UIPopupList>().items[i];
                         if (GetComponent<UIPopupList>().items[i] == GetComponent<UIPopupList>().value)
                         {
-                            defMemory = i;
+                            selectedIndex = i;
                         }
                     }
                     GetComponent<UIPopupList>().items.Clear();
                     GetComponent<UIPopupList>().items.AddRange(rus);
-                    GetComponent<UIPopupList>().value = rus[defMemory];
+                    GetComponent<UIPopupList>().value = rus[selectedIndex];
                     break;
                 }
         }

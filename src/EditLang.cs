@@ -28,14 +28,10 @@ public class EditLang : MonoBehaviour {
 
     private UILabel myText;
 
-    private string defSize;
+    private string selectedSize;
 
-    private int defMemory;
+    private int selectedDrive;
 
-	/// <summary>
-	/// This toggle starts at "rus" to match the items added in Start, and it flips on its own,
-	/// apart from EditLang.lang.
-	/// </summary>
 	void Start () {
 	
 	}
@@ -65,40 +61,40 @@ public class EditLang : MonoBehaviour {
 
                     // Copies the drive names and records the selected index before clearing, so
                     // the same drive stays selected once the names are translated.
-                    string[] def = new string[Path.GetComponent<UIPopupList>().items.Count];
+                    string[] driveNames = new string[Path.GetComponent<UIPopupList>().items.Count];
 
                     for (int i = 0; i < Path.GetComponent<UIPopupList>().items.Count; i++)
                     {
-                        def[i] = Path.GetComponent<UIPopupList>().items[i];
+                        driveNames[i] = Path.GetComponent<UIPopupList>().items[i];
                         if (Path.GetComponent<UIPopupList>().items[i] == Path.GetComponent<UIPopupList>().value)
                         {
-                            defMemory = i;
+                            selectedDrive = i;
                         }
                     }
 
                     Path.GetComponent<UIPopupList>().items.Clear();
 
-                    for (int i = 0; i < def.Length; i++)
+                    for (int i = 0; i < driveNames.Length; i++)
                     {
                         // These names must match letter for letter the strings that GetPath adds
                         // and compares in GetPathThis. A drive whose name differs gets no path.
-                        if (def[i] == "Внутреняя память")
+                        if (driveNames[i] == "Внутреняя память")
                         {
-                            def[i] = "Memory phone";
+                            driveNames[i] = "Memory phone";
                         }
-                        else if (def[i] == "Карта памяти")
+                        else if (driveNames[i] == "Карта памяти")
                         {
-                            def[i] = "Flash card";
+                            driveNames[i] = "Flash card";
                         }
                   
-                        Path.GetComponent<UIPopupList>().items.Add(def[i]);
+                        Path.GetComponent<UIPopupList>().items.Add(driveNames[i]);
                     }
                     
-                    // When the drive list is empty, items[defMemory] throws. The empty catch then
-                    // leaves the popup value as it was.
+                    // When the drive list is empty, items[selectedDrive] throws. The empty catch
+                    // then leaves the popup value as it was.
                     try
                     {
-                        Path.GetComponent<UIPopupList>().value = Path.GetComponent<UIPopupList>().items[defMemory];
+                        Path.GetComponent<UIPopupList>().value = Path.GetComponent<UIPopupList>().items[selectedDrive];
                     }
                     catch { }
                     // PathL shows either the selected drive name or the not-found message, so all
@@ -115,7 +111,7 @@ public class EditLang : MonoBehaviour {
                     // This only lands on an item when the saved value is one of these five sizes.
                     // "mb" and "мб" are both two letters, so WorkTest's three-character strip
                     // still yields the number.
-                    defSize = ListFiles.GetComponent<UIPopupList>().value;
+                    selectedSize = ListFiles.GetComponent<UIPopupList>().value;
 
                     ListFiles.GetComponent<UIPopupList>().items.Clear();
                     ListFiles.GetComponent<UIPopupList>().items.Add("16 mb");
@@ -125,7 +121,7 @@ public class EditLang : MonoBehaviour {
                     ListFiles.GetComponent<UIPopupList>().items.Add("256 mb");
 
 
-                    ListFiles.GetComponent<UIPopupList>().value = defSize.Replace("мб", "mb");
+                    ListFiles.GetComponent<UIPopupList>().value = selectedSize.Replace("мб", "mb");
 
                     ListFilesL.GetComponent<UILabel>().text = ListFilesL.GetComponent<UILabel>().text.Replace("мб", "mb");
 
@@ -156,36 +152,36 @@ public class EditLang : MonoBehaviour {
 
                     // The same steps as the English branch, in reverse. The drive names here must
                     // equal those tested in the branch above.
-                    string[] def = new string[Path.GetComponent<UIPopupList>().items.Count];
+                    string[] driveNames = new string[Path.GetComponent<UIPopupList>().items.Count];
 
                     for (int i = 0; i < Path.GetComponent<UIPopupList>().items.Count; i++)
                     {
-                        def[i] = Path.GetComponent<UIPopupList>().items[i];
+                        driveNames[i] = Path.GetComponent<UIPopupList>().items[i];
                         if (Path.GetComponent<UIPopupList>().items[i] == Path.GetComponent<UIPopupList>().value)
                         {
-                            defMemory = i;
+                            selectedDrive = i;
                         }
                     }
 
                     Path.GetComponent<UIPopupList>().items.Clear();
 
-                    for (int i = 0; i < def.Length; i++)
+                    for (int i = 0; i < driveNames.Length; i++)
                     {
-                        if (def[i] == "Memory phone")
+                        if (driveNames[i] == "Memory phone")
                         {
-                            def[i] = "Внутреняя память";
+                            driveNames[i] = "Внутреняя память";
                         }
-                        else if (def[i] == "Flash card")
+                        else if (driveNames[i] == "Flash card")
                         {
-                            def[i] = "Карта памяти";
+                            driveNames[i] = "Карта памяти";
                         }
 
-                        Path.GetComponent<UIPopupList>().items.Add(def[i]);
+                        Path.GetComponent<UIPopupList>().items.Add(driveNames[i]);
                     }
 
                     try
                     {
-                        Path.GetComponent<UIPopupList>().value = Path.GetComponent<UIPopupList>().items[defMemory];
+                        Path.GetComponent<UIPopupList>().value = Path.GetComponent<UIPopupList>().items[selectedDrive];
                     }
                     catch { }
                     PathL.GetComponent<UILabel>().text = PathL.GetComponent<UILabel>().text.Replace("Memory phone",
@@ -195,7 +191,7 @@ public class EditLang : MonoBehaviour {
                     PathL.GetComponent<UILabel>().text = PathL.GetComponent<UILabel>().text.Replace("Memory not found...",
                     "Память не найдена...");
 
-                    defSize = ListFiles.GetComponent<UIPopupList>().value;
+                    selectedSize = ListFiles.GetComponent<UIPopupList>().value;
 
                     ListFiles.GetComponent<UIPopupList>().items.Clear();
                  
@@ -206,7 +202,7 @@ public class EditLang : MonoBehaviour {
                     ListFiles.GetComponent<UIPopupList>().items.Add("256 мб");
 
 
-                    ListFiles.GetComponent<UIPopupList>().value = defSize.Replace("mb", "мб");
+                    ListFiles.GetComponent<UIPopupList>().value = selectedSize.Replace("mb", "мб");
 
                     ListFilesL.GetComponent<UILabel>().text = ListFilesL.GetComponent<UILabel>().text.Replace("mb", "мб");
                     LangEditS.GetComponent<UISprite>().spriteName = "russia";
@@ -219,9 +215,9 @@ public class EditLang : MonoBehaviour {
     /// <summary>
     /// The target object must carry a UILabel.
     /// </summary>
-    private void TextUI(GameObject go, string T)
+    private void TextUI(GameObject go, string text)
     {
-        go.GetComponent<UILabel>().text = T;
+        go.GetComponent<UILabel>().text = text;
     }
 
 
